@@ -502,6 +502,8 @@ public class Player : MonoBehaviour
 					}
 				}
 			}
+			// The run speeds up from the start speed to MaxXSpeed over TimeToReachMaxSpeed.
+			xVel = Mathf.Lerp(StartXSpeed, MaxXSpeed, t / TimeToReachMaxSpeed);
 			if (IsHeadStartOn)
 			{
 				// ExecuteState takes a per-frame distance. At 50 fps deltaTime is 0.02, so the

@@ -69,8 +69,7 @@ public class StaticObstacle : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        // IDs with no case here (IronBall, SlantDownWood, Rock) leave BodyT null, and HandleJetHit
-        // reads BodyT unconditionally.
+        // IDs with no case here (IronBall, SlantDownWood, Rock) leave BodyT null.
         switch (MyID)
         {
             case ID.Bin:
@@ -398,8 +397,7 @@ public class StaticObstacle : MonoBehaviour
                 GetComponent<ObjectCleaner>().Clean();
                 break;
         }
-        // Throws for the IDs that Awake left without a body.
-        ObstaclePart part = BodyT.GetComponent<ObstaclePart>();
+        ObstaclePart part = BodyT ? BodyT.GetComponent<ObstaclePart>() : null;
         if (part)
         {
             part.Deploy(5.0f);

@@ -1,0 +1,42 @@
+// The example plays the engine's part: builds the scene, runs frames at 50 per second, holds and
+// lets go of the mouse button, and prints about once a game second what the game does.
+using System;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main()
+    {
+        PlayerPrefs.DeleteAll();
+        Player player = Scene.Build();
+        GameManager game = GameManager.Instance;
+        for (int i = 0; i < 30; i++)
+        {
+            Scene.Coin(4 + i * 1.5f, i < 15 ? -3.6f : 0f);
+        }
+        PickUp twoX = Scene.PickUp(PickUp.Type.TwoX, 30, -3.6f);
+        Collider2D playerCollider = player.transform.Find("PlayerCollider").GetComponent<Collider2D>();
+        WWisePlayer sound = WWisePlayer.Instance;
+        int printed = 0;
+        for (int frame = 1; frame <= 50 * 12; frame++)
+        {
+            float t = frame * 0.02f;
+            // Fly from 3 s to 6 s, then let go and fall back to the run.
+            Input.SetMouseButton(0, t > 3f && t <= 6f);
+            if (frame == 50 * 8)
+            {
+                // The engine reports the player touching the pickup.
+                twoX.gameObject.SendMessage("OnTriggerEnter2D", playerCollider);
+            }
+            EngineLoop.Step(0.02f);
+            if (frame % 50 == 0)
+            {
+                Console.WriteLine(string.Format("[{0,4:F1}s] {1,-7} height {2,6:F2} distance {3,7:F2} coins {4,3} sounds: {5}",
+                    t, player.isRunning() ? "running" : "flying", player.transform.position.y, game.DistanceCovered, game.CoinsCollected,
+                    string.Join(", ", sound.PostedEvents.GetRange(printed, sound.PostedEvents.Count - printed))));
+                printed = sound.PostedEvents.Count;
+            }
+        }
+        EngineLoop.Reset();
+    }
+}

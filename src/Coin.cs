@@ -1,0 +1,56 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// A coin on the track. Active coins are listed for the player's collision check; while the magnet
+/// is on, coins near the player fly to it.
+/// </summary>
+public class Coin : MonoBehaviour
+{
+    public static List<Transform> CoinCacheForPlayerColisionCheck = new List<Transform>();
+    public static float PlayerColliderWBy2 = 1.5f;
+
+    public int CoinValue = 1;
+    public float MagnetRange = 6f;
+    public float MagnetSpeed = 20f;
+
+    public Transform CoinTransform
+    {
+        get { return transform; }
+    }
+
+    public int Value()
+    {
+        return CoinValue;
+    }
+
+    public void ReturnCoinToPool()
+    {
+        gameObject.SetActive(false);
+    }
+
+    void OnEnable()
+    {
+        CoinCacheForPlayerColisionCheck.Add(CoinTransform);
+    }
+
+    void OnDisable()
+    {
+        CoinCacheForPlayerColisionCheck.Remove(CoinTransform);
+    }
+
+    void Update()
+    {
+        GameManager gameManager = GameManager.Instance;
+        if (gameManager == null || !gameManager.IsMagnetOn)
+        {
+            return;
+        }
+        Vector3 toPlayer = gameManager.GetPlayerScript().transform.position - CoinTransform.position;
+        if (toPlayer.sqrMagnitude < MagnetRange * MagnetRange)
+        {
+            float step = Mathf.Min(1f, MagnetSpeed * Time.deltaTime / Mathf.Max(0.01f, (float)System.Math.Sqrt(toPlayer.sqrMagnitude)));
+            CoinTransform.position += toPlayer * step;
+        }
+    }
+}
