@@ -8,13 +8,17 @@ public static class Program
     public static void Main()
     {
         PlayerPrefs.DeleteAll();
+        // The pet dog is bought and switched on.
+        PlayerPrefs.SetInt("mobi_utility", 1);
+        PlayerPrefs.SetInt("mobi_utility_state", 1);
         Player player = Scene.Build();
         GameManager game = GameManager.Instance;
         for (int i = 0; i < 30; i++)
         {
-            Scene.Coin(4 + i * 1.5f, i < 15 ? -3.6f : 0f);
+            Scene.Coin(4 + i * 1.5f, i < 15 || i > 23 ? -3.6f : 0f);
         }
         PickUp twoX = Scene.PickUp(PickUp.Type.TwoX, 30, -3.6f);
+        PickUp jet = Scene.PickUp(PickUp.Type.Jet, 50, -3.6f);
         Collider2D playerCollider = player.transform.Find("PlayerCollider").GetComponent<Collider2D>();
         WWisePlayer sound = WWisePlayer.Instance;
         int printed = 0;
@@ -27,6 +31,10 @@ public static class Program
             {
                 // The engine reports the player touching the pickup.
                 twoX.gameObject.SendMessage("OnTriggerEnter2D", playerCollider);
+            }
+            if (frame == 50 * 9)
+            {
+                jet.gameObject.SendMessage("OnTriggerEnter2D", playerCollider);
             }
             EngineLoop.Step(0.02f);
             if (frame % 50 == 0)

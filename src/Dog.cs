@@ -6,8 +6,8 @@ using UnityEngine;
 public class Dog : MonoBehaviour
 {
     public float OffsetX = -1.5f;
-    public float Speed = 15f;
-    public float FetchRange = 8f;
+    public float Speed = 10f;
+    public float FetchRange = 3f;
 
     bool IsDeployed;
     Transform Target;
