@@ -21,8 +21,13 @@ public static class Program
         PickUp jet = Scene.PickUp(PickUp.Type.Jet, 50, -3.6f);
         Collider2D playerCollider = player.transform.Find("PlayerCollider").GetComponent<Collider2D>();
         WWisePlayer sound = WWisePlayer.Instance;
+        // A truck drives towards a traffic light that turns red; a bin waits on the jet's way.
+        float topY = 0;
+        TrafficLight light = null;
+        Vehichle truck = Scene.Vehicle(75, 2);
+        GameObject bin = null;
         int printed = 0;
-        for (int frame = 1; frame <= 50 * 12; frame++)
+        for (int frame = 1; frame <= 50 * 14; frame++)
         {
             float t = frame * 0.02f;
             // Fly from 3 s to 6 s, then let go and fall back to the run.
@@ -36,12 +41,26 @@ public static class Program
             {
                 jet.gameObject.SendMessage("OnTriggerEnter2D", playerCollider);
             }
+            if (frame == 2)
+            {
+                light = StaticObstacle.DeployObstacle(70, 0, StaticObstacle.ID.TrafficLight, ref topY).GetComponent<TrafficLight>();
+                light.SetState(TrafficLight.State.Stopped);
+                bin = StaticObstacle.DeployObstacle(60, 0, StaticObstacle.ID.Bin, ref topY);
+            }
+            if (light != null && Math.Abs(truck.transform.position.x - light.transform.position.x) < 1.5f)
+            {
+                truck.gameObject.SendMessage("OnTriggerEnter2D", light.GetComponent<Collider2D>());
+            }
+            if (bin != null && bin.activeSelf && player.transform.position.x >= bin.transform.position.x - 1)
+            {
+                player.AnimationObjList[(int)Player.AnimId.Jet].SendMessage("OnTriggerEnter2D", bin.transform.Find("bin").GetComponent<Collider2D>());
+            }
             EngineLoop.Step(0.02f);
             if (frame % 50 == 0)
             {
-                Console.WriteLine(string.Format("[{0,4:F1}s] {1,-7} height {2,6:F2} distance {3,7:F2} coins {4,3} sounds: {5}",
+                Console.WriteLine(string.Format("[{0,4:F1}s] {1,-7} height {2,6:F2} distance {3,7:F2} coins {4,3} truck speed {6} sounds: {5}",
                     t, player.isRunning() ? "running" : "flying", player.transform.position.y, game.DistanceCovered, game.CoinsCollected,
-                    string.Join(", ", sound.PostedEvents.GetRange(printed, sound.PostedEvents.Count - printed))));
+                    string.Join(", ", sound.PostedEvents.GetRange(printed, sound.PostedEvents.Count - printed)), truck.GetSpeed()));
                 printed = sound.PostedEvents.Count;
             }
         }

@@ -87,11 +87,16 @@ public static class Scene
             GameObject anim = New(id.ToString(), root.transform, 0, 0, typeof(SkeletonAnimation), typeof(MeshRenderer));
             anim.SetActive(false);
             SkeletonAnimation skel = anim.GetComponent<SkeletonAnimation>();
-            skel.SkeletonData = new SkeletonData(new Spine.Animation(id.ToString(), oneShot ? 1f : 0.5f));
+            // Die has no name set on the component and plays the skeleton's ground-crash animation.
+            skel.SkeletonData = new SkeletonData(new Spine.Animation(id == Player.AnimId.Die ? "NH_fly colided on ground" : id.ToString(), oneShot ? 1f : 0.5f));
             skel.loop = !oneShot;
             GameObject bone = New("body", anim.transform, 0, 0.5f);
             New("o", bone.transform, 0, 0, typeof(CircleCollider2D));
             New("Cape", anim.transform, -0.3f, 0.5f, typeof(MeshRenderer));
+            if (id == Player.AnimId.Jet)
+            {
+                anim.AddComponent<PlayerCar>();
+            }
             player.AnimationObjList.Add(anim);
         }
         New("FlyHeadTop", root.transform, 0, 1f);
@@ -133,7 +138,8 @@ public static class Scene
         obstacle.MyID = id;
         obstacle.MyType = id == StaticObstacle.ID.Bin || id == StaticObstacle.ID.TrafficCone || id == StaticObstacle.ID.Reel ? StaticObstacle.Type.Down : StaticObstacle.Type.Up;
         obstacle.RB = root.GetComponent<Rigidbody2D>();
-        obstacle.RB.isKinematic = true;
+        // Rocks fall; the others stand until hit.
+        obstacle.RB.isKinematic = id != StaticObstacle.ID.Rock;
         New("minY", root.transform, 0, -1.2f);
         New("maxY", root.transform, 0, 1.5f);
         string[] bodies = { "lights", "board", "crane", "beam", null, null, "bin", "reel", "cone", null };
