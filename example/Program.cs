@@ -64,6 +64,17 @@ public static class Program
                 printed = sound.PostedEvents.Count;
             }
         }
+        // The age selector, dragged near the fourth label, snaps to it; Save keeps the age.
+        ListAdapter ages = Scene.AgeSelector();
+        EngineLoop.Step(0.02f);
+        ages.Panel.anchoredPosition = new Vector2(0, 250);
+        for (int frame = 0; frame < 100; frame++)
+        {
+            EngineLoop.Step(0.02f);
+        }
+        ages.SaveAge();
+        Console.WriteLine("Age saved: " + Settings.Instance.Age + " (pref " + PlayerPrefs.GetInt("UserAge") + "), energy " + Settings.Instance.Energy
+            + ", total coins " + Settings.Instance.TotalCoins + ", runs " + Settings.Instance.NumRunsSinceInstall());
         EngineLoop.Reset();
     }
 }

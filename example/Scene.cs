@@ -176,6 +176,22 @@ public static class Scene
         return root;
     }
 
+    /// <summary>The age selector: a list panel under Center, labels made from a template.</summary>
+    public static ListAdapter AgeSelector()
+    {
+        GameObject selector = New("AgeSelector", null);
+        New("Center", selector.transform, 0, 0, typeof(RectTransform));
+        GameObject panel = New("Panel", selector.transform, 0, 0, typeof(RectTransform), typeof(ListAdapter));
+        GameObject label = New("Label", null, 0, 0, typeof(RectTransform), typeof(UnityEngine.UI.Text));
+        ListAdapter list = panel.GetComponent<ListAdapter>();
+        list.singleObject = label;
+        list.AgeSelector = selector;
+        list.Center = selector.transform.Find("Center").GetComponent<RectTransform>();
+        list.Panel = panel.GetComponent<RectTransform>();
+        selector.SetActive(true);
+        return list;
+    }
+
     /// <summary>A vehicle driving left: a body, a walk platform two levels down, and tyres.</summary>
     public static Vehichle Vehicle(float x, float speed)
     {

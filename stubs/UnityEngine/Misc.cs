@@ -82,6 +82,9 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Values[key] = value; }
         public static void DeleteAll() { Values.Clear(); }
         public static void Save() { File.WriteAllLines(FileName, Values.Select(p => p.Key + "\t" + p.Value)); }
+
+        // A new process reads the file again.
+        internal static void Reload() { values = null; }
     }
 
     public class Camera : Behaviour

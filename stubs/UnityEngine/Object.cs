@@ -158,11 +158,19 @@ namespace UnityEngine
             foreach (Type type in components) AddComponent(type);
         }
 
+        // The new transform takes the old one's place, parent and local pose.
         internal void ReplaceTransform(Transform t)
         {
+            Transform old = transform;
             t.gameObject = this;
-            components[components.IndexOf(transform)] = t;
+            components[components.IndexOf(old)] = t;
             transform = t;
+            t.localPosition = old.localPosition;
+            t.localScale = old.localScale;
+            t.localRotation = old.localRotation;
+            Transform parent = old.parent;
+            old.SetParentLocal(null);
+            t.SetParentLocal(parent);
         }
 
         internal Component AddComponentInactive(Type type)
