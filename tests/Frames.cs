@@ -21,6 +21,24 @@ public abstract class Frames
         }
     }
 
+    /// <summary>A collider object with a tag, active unless it is put under a parent.</summary>
+    protected static GameObject Collider(string name, string tag, Transform parent)
+    {
+        GameObject go = Scene.New(name, parent, 0, 0, typeof(BoxCollider2D));
+        go.tag = tag;
+        if (parent == null)
+        {
+            go.SetActive(true);
+        }
+        return go;
+    }
+
+    /// <summary>The player's collider, where PlayerCollisionHandler takes contacts.</summary>
+    protected static Transform PlayerCollider(Player player)
+    {
+        return player.transform.Find("PlayerCollider");
+    }
+
     protected static void Touch(Component target, Component by)
     {
         target.gameObject.SendMessage("OnTriggerEnter2D", by.GetComponent<Collider2D>());

@@ -4,22 +4,6 @@ using Xunit;
 
 public class HitTests : Frames
 {
-    static GameObject Collider(string name, string tag, Transform parent)
-    {
-        GameObject go = Scene.New(name, parent, 0, 0, typeof(BoxCollider2D));
-        go.tag = tag;
-        if (parent == null)
-        {
-            go.SetActive(true);
-        }
-        return go;
-    }
-
-    static Transform Handler(Player player)
-    {
-        return player.transform.Find("PlayerCollider");
-    }
-
     [Theory]
     [InlineData(0, true)]
     [InlineData(100000, false)]
@@ -32,7 +16,7 @@ public class HitTests : Frames
         Run(1);
         float topY = 0;
         GameObject board = StaticObstacle.DeployObstacle(player.transform.position.x + 1, 0, StaticObstacle.ID.DistanceBoard, ref topY);
-        Touch(Handler(player), board.transform.Find("board"));
+        Touch(PlayerCollider(player), board.transform.Find("board"));
         Assert.True(player.IsHurtOrFallingOrDead());
         Assert.Equal("DistanceBoard(Clone)", player.LastColliderName);
         Assert.Equal(1, PlayerPrefs.GetInt("mission_CollideWithXBillBoards"));
@@ -57,7 +41,7 @@ public class HitTests : Frames
         Player player = Scene.Build();
         Scene.Coin(1, -3.7f);
         Run(1);
-        Touch(Handler(player), Collider("Rock", "Obstacle", null).transform);
+        Touch(PlayerCollider(player), Collider("Rock", "Obstacle", null).transform);
         Run(2.2f);
         Assert.True(GameManager.Instance.IsGameOver);
         player.ReSpawn();
@@ -66,10 +50,10 @@ public class HitTests : Frames
         Assert.False(GameManager.Instance.IsGameOver);
         Assert.True(player.Dog.GetComponent<MeshRenderer>().enabled);
         // Blinking after the respawn, the player is not hurt.
-        Touch(Handler(player), Collider("Rock", "Obstacle", null).transform);
+        Touch(PlayerCollider(player), Collider("Rock", "Obstacle", null).transform);
         Assert.True(player.isRunning());
         Run(5);
-        Touch(Handler(player), Collider("Rock", "Obstacle", null).transform);
+        Touch(PlayerCollider(player), Collider("Rock", "Obstacle", null).transform);
         Run(2.2f);
         Assert.Equal(1, Settings.Instance.TotalCoins);
     }
@@ -80,7 +64,7 @@ public class HitTests : Frames
         Player player = Scene.Build();
         Run(0.5f);
         GameObject box = Collider("SneakBox", "SpiderSneakBox", null);
-        Touch(Handler(player), box.transform);
+        Touch(PlayerCollider(player), box.transform);
         Assert.False(box.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("mission_Sneak3Spiders"));
 
@@ -88,7 +72,7 @@ public class HitTests : Frames
         GameObject enemyCollider = Collider("body", "Enemy", enemy.transform);
         enemy.SetActive(true);
         player.SetPickUpPower(PickUp.Type.Jet);
-        Touch(Handler(player), enemyCollider.transform);
+        Touch(PlayerCollider(player), enemyCollider.transform);
         Assert.Equal(-100, enemy.transform.position.x);
         Assert.False(player.IsHurtOrFallingOrDead());
     }
@@ -121,7 +105,7 @@ public class HitTests : Frames
         Run(0.5f);
         Input.SetMouseButton(0, false);
         Touch(player, platform);
-        Touch(Handler(player), Collider("Rock", "Obstacle", null).transform);
+        Touch(PlayerCollider(player), Collider("Rock", "Obstacle", null).transform);
         for (int i = 0; i < 60; i++)
         {
             player.gameObject.SendMessage("OnTriggerStay2D", platform.GetComponent<Collider2D>());

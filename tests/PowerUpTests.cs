@@ -5,11 +5,6 @@ using Xunit;
 
 public class PowerUpTests : Frames
 {
-    static Collider2D PlayerCollider(Player player)
-    {
-        return player.transform.Find("PlayerCollider").GetComponent<Collider2D>();
-    }
-
     static GameObject[] ActiveBars()
     {
         return PoolManager.Instance.Pools[1].Objects.Where(b => b.activeSelf).OrderByDescending(b => b.transform.localPosition.y).ToArray();
@@ -46,7 +41,7 @@ public class PowerUpTests : Frames
     {
         Player player = Scene.Build();
         Run(0.5f);
-        Collider2D by = PlayerCollider(player);
+        Transform by = PlayerCollider(player);
         Touch(Scene.PickUp(PickUp.Type.TwoX, 0, 0), by);
         Touch(Scene.PickUp(PickUp.Type.GenerickPickUpStart, 0, 0), by);
         GameObject[] bars = ActiveBars();
@@ -94,10 +89,8 @@ public class PowerUpTests : Frames
     {
         PlayerPrefs.SetInt("helmet_utility", 1);
         Player player = Scene.Build();
-        GameObject rock = Scene.New("Rock", null, 0, 0, typeof(BoxCollider2D));
-        rock.tag = "Obstacle";
-        rock.SetActive(true);
-        Component handler = player.transform.Find("PlayerCollider");
+        GameObject rock = Collider("Rock", "Obstacle", null);
+        Component handler = PlayerCollider(player);
         Run(0.5f);
         Assert.True(player.transform.Find("helmet").gameObject.activeSelf);
         Touch(handler, rock.transform);
@@ -131,14 +124,12 @@ public class PowerUpTests : Frames
         PlayerPrefs.SetInt("mobi_utility", 1);
         PlayerPrefs.SetInt("mobi_utility_state", 1);
         Player player = Scene.Build();
-        GameObject rock = Scene.New("Rock", null, 0, 0, typeof(BoxCollider2D));
-        rock.tag = "Obstacle";
-        rock.SetActive(true);
+        GameObject rock = Collider("Rock", "Obstacle", null);
         Run(0.5f);
         Assert.True(player.IsHeadStartOn);
         Assert.Equal(0.216f / 0.02f * 6, player.AbsSpeed, 3);
         Assert.False(player.Dog.activeSelf);
-        Touch(player.transform.Find("PlayerCollider"), rock.transform);
+        Touch(PlayerCollider(player), rock.transform);
         Assert.False(player.IsHurtOrFallingOrDead());
         Assert.True(GameManager.Instance.DistanceCovered > 20);
 
