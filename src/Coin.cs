@@ -46,11 +46,10 @@ public class Coin : MonoBehaviour
         {
             return;
         }
-        Vector3 toPlayer = gameManager.GetPlayerScript().transform.position - CoinTransform.position;
-        if (toPlayer.sqrMagnitude < MagnetRange * MagnetRange)
+        Vector3 playerPos = gameManager.GetPlayerScript().transform.position;
+        if ((playerPos - CoinTransform.position).sqrMagnitude < MagnetRange * MagnetRange)
         {
-            float step = Mathf.Min(1f, MagnetSpeed * Time.deltaTime / Mathf.Max(0.01f, (float)System.Math.Sqrt(toPlayer.sqrMagnitude)));
-            CoinTransform.position += toPlayer * step;
+            CoinTransform.position = Vector3.MoveTowards(CoinTransform.position, playerPos, MagnetSpeed * Time.deltaTime);
         }
     }
 }

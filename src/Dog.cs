@@ -48,23 +48,13 @@ public class Dog : MonoBehaviour
             Target = NearestCoinAhead();
         }
         Vector3 goal = Target != null ? Target.position : new Vector3(playerPos.x + OffsetX, transform.position.y, transform.position.z);
-        Vector3 toGoal = goal - transform.position;
-        float distance = (float)System.Math.Sqrt(toGoal.sqrMagnitude);
-        float step = Speed * Time.deltaTime;
-        if (distance <= step)
+        transform.position = Vector3.MoveTowards(transform.position, goal, Speed * Time.deltaTime);
+        if (Target != null && (goal - transform.position).sqrMagnitude == 0)
         {
-            transform.position = goal;
-            if (Target != null)
-            {
-                Coin coin = Target.GetComponent<Coin>();
-                GameManager.Instance.NotifCoinCollect(coin.Value());
-                coin.ReturnCoinToPool();
-                Target = null;
-            }
-        }
-        else
-        {
-            transform.position += toGoal * (step / distance);
+            Coin coin = Target.GetComponent<Coin>();
+            GameManager.Instance.NotifCoinCollect(coin.Value());
+            coin.ReturnCoinToPool();
+            Target = null;
         }
     }
 

@@ -25,6 +25,15 @@ namespace UnityEngine
         public Vector3(float x, float y) : this(x, y, 0) { }
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+
+        /// <summary>Moves at most maxDistanceDelta towards target; within reach, to target itself.</summary>
+        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+        {
+            Vector3 toTarget = target - current;
+            float distance = (float)Math.Sqrt(toTarget.sqrMagnitude);
+            return distance <= maxDistanceDelta ? target : current + toTarget * (maxDistanceDelta / distance);
+        }
+
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
