@@ -21,6 +21,13 @@ public abstract class Frames
         }
     }
 
+    /// <summary>The pet dog bought and switched on.</summary>
+    protected static void BuyPet()
+    {
+        PlayerPrefs.SetInt("mobi_utility", 1);
+        PlayerPrefs.SetInt("mobi_utility_state", 1);
+    }
+
     /// <summary>A collider object with a tag, active unless it is put under a parent.</summary>
     protected static GameObject Collider(string name, string tag, Transform parent)
     {

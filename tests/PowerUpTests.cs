@@ -121,8 +121,7 @@ public class PowerUpTests : Frames
     public void HeadStartRunsFastAndUnhurtThenHandsBackWithTheDog()
     {
         PlayerPrefs.SetInt("headstart_utility", 1);
-        PlayerPrefs.SetInt("mobi_utility", 1);
-        PlayerPrefs.SetInt("mobi_utility_state", 1);
+        BuyPet();
         Player player = Scene.Build();
         GameObject rock = Collider("Rock", "Obstacle", null);
         Run(0.5f);
@@ -142,8 +141,7 @@ public class PowerUpTests : Frames
     [Fact]
     public void PetDogFetchesACoinAheadOutOfThePlayersReach()
     {
-        PlayerPrefs.SetInt("mobi_utility", 1);
-        PlayerPrefs.SetInt("mobi_utility_state", 1);
+        BuyPet();
         Player player = Scene.Build();
         Coin coin = Scene.Coin(6, -2.5f);
         Run(2);

@@ -40,8 +40,7 @@ public class RunTests : Frames
     [Fact]
     public void CoinsInReachAreCollectedOnceAndTheDogDropsThem()
     {
-        PlayerPrefs.SetInt("mobi_utility", 1);
-        PlayerPrefs.SetInt("mobi_utility_state", 1);
+        BuyPet();
         Player player = Scene.Build();
         Coin near = Scene.Coin(0.8f, -3.7f);
         Coin far = Scene.Coin(3f, 3.8f);
