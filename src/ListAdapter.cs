@@ -52,7 +52,7 @@ public class ListAdapter : MonoBehaviour
 		{
 			// Recomputed every frame because the panel moves; on equal distances the later index
 			// wins below.
-			distance [i] = Mathf.Abs (Center.transform.position.y + ages [i].transform.position.y);
+			distance [i] = Mathf.Abs (Center.transform.position.y - ages [i].transform.position.y);
 		}
 		float minDistance = Mathf.Min (distance);
 

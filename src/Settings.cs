@@ -395,6 +395,7 @@ public class Settings : MonoBehaviour
         {
             // Update Pref, its downloader to server on App load Next time.
             Instance.TotalDistance = Distance;
+            PlayerPrefs.SetInt("totalDistance", Distance);
 
             // Submit <score, id> to server.
             LeaderboardController.Instance.TrySubmitScore(Distance);
@@ -405,6 +406,7 @@ public class Settings : MonoBehaviour
     {
         // Energy can go below zero if EnergyDecrPerGame is larger than the energy left.
         Energy -= EnergyDecrPerGame;
+        PlayerPrefs.SetInt("energy", Energy);
 
         if (Energy <= 0)
         {
@@ -452,6 +454,7 @@ public class Settings : MonoBehaviour
 
             // Energy is refilled to full at once rather than step by step.
             Energy = FullEnergy;
+            PlayerPrefs.SetInt("energy", Energy);
             NHUtils.SaveLongValueToPref("energyRegainStartTS", 0);
             EnergyRegainCoroutineRunning = false;
         }

@@ -32,6 +32,7 @@ public class HitTests : Frames
         int distance = (int)GameManager.Instance.DistanceCovered;
         EngineLoop.Reset();
         Assert.Equal(41, PlayerPrefs.GetInt("totalCoins"));
+        Assert.Equal(submitted ? distance : bestDistance, PlayerPrefs.GetInt("totalDistance"));
         Assert.Equal(submitted, LeaderboardController.Instance.SubmittedScores.LastOrDefault() == distance && distance > 0);
     }
 

@@ -17,6 +17,7 @@ public class SettingsTests : Frames
     {
         NewSettings();
         ListAdapter list = Scene.AgeSelector();
+        list.AgeSelector.transform.position = new Vector3(0, 100, 0);
         EngineLoop.Step(0.02f);
         Text[] labels = list.transform.Cast<Transform>().Select(t => t.GetComponent<Text>()).ToArray();
         Assert.Equal(Enumerable.Range(1, 99).Select(i => i.ToString()), labels.Select(l => l.text));
@@ -68,8 +69,11 @@ public class SettingsTests : Frames
     [Fact]
     public void EnergyRunsOutAndRefillsAfterTheRegainTimeAlsoAcrossARestart()
     {
-        PlayerPrefs.SetInt("energy", 1);
+        PlayerPrefs.SetInt("energy", 2);
+        NewSettings().DecrementEnergy();
+        EngineLoop.Reset();
         Settings settings = NewSettings();
+        Assert.Equal(1, settings.Energy);
         settings.DecrementEnergy();
         Assert.Equal(0, settings.Energy);
         Assert.False(settings.CanPlay());
@@ -82,7 +86,8 @@ public class SettingsTests : Frames
         Assert.Equal(100, settings.Energy);
         Assert.Equal(0, NHUtils.LoadLongValueFromPref("energyRegainStartTS", 0));
 
-        // Restarted 30 s into the wait: 90 s remain.
+        // Restarted out of energy 30 s into the wait: 90 s remain.
+        PlayerPrefs.SetInt("energy", 0);
         NHUtils.SaveLongValueToPref("energyRegainStartTS", DateTime.Now.AddSeconds(-30).Ticks);
         EngineLoop.Reset();
         settings = NewSettings();
@@ -91,7 +96,8 @@ public class SettingsTests : Frames
         settings.NotifyEnergyReviveByVideo();
         EngineLoop.Step(0.02f);
         Assert.True(settings.CanPlay());
-        Assert.Equal(100, settings.Energy);
+        EngineLoop.Reset();
+        Assert.Equal(100, NewSettings().Energy);
     }
 
     [Fact]
