@@ -105,9 +105,10 @@ public static class Scene
         collider.tag = "Player";
         player.PlayerShadowT = New("PlayerShadow", null, 0, -4.6f).transform;
         player.JetShadowT = New("JetShadow", null, 0, -4.6f).transform;
-        player.dogShadow = New("DogShadow", null, -1.5f, -4.6f);
+        // The dog stays inactive until it is deployed; its shadow follows it.
         player.Dog = New("Dog", null, -1.5f, -4.4f, typeof(Dog), typeof(MeshRenderer));
-        foreach (GameObject go in new[] { player.PlayerShadowT.gameObject, player.JetShadowT.gameObject, player.dogShadow, player.Dog, root })
+        player.dogShadow = New("DogShadow", player.Dog.transform, 0, -0.2f);
+        foreach (GameObject go in new[] { player.PlayerShadowT.gameObject, player.JetShadowT.gameObject, root })
         {
             go.SetActive(true);
         }
@@ -137,14 +138,15 @@ public static class Scene
         StaticObstacle obstacle = root.GetComponent<StaticObstacle>();
         obstacle.MyID = id;
         obstacle.MyType = id == StaticObstacle.ID.Bin || id == StaticObstacle.ID.TrafficCone || id == StaticObstacle.ID.Reel ? StaticObstacle.Type.Down : StaticObstacle.Type.Up;
-        obstacle.RB = root.GetComponent<Rigidbody2D>();
-        // Rocks fall; the others stand until hit.
-        obstacle.RB.isKinematic = id != StaticObstacle.ID.Rock;
         New("minY", root.transform, 0, -1.2f);
         New("maxY", root.transform, 0, 1.5f);
         string[] bodies = { "lights", "board", "crane", "beam", null, null, "bin", "reel", "cone", null };
         GameObject body = New(bodies[(int)id] ?? id.ToString(), root.transform, 0, 0, typeof(SpriteRenderer), typeof(ObstaclePart), typeof(BoxCollider2D));
         body.tag = "Obstacle";
+        // The body, where there is one, is the piece that a hit moves; rocks fall, the others
+        // stand until hit.
+        obstacle.RB = bodies[(int)id] == null ? root.GetComponent<Rigidbody2D>() : body.AddComponent<Rigidbody2D>();
+        obstacle.RB.isKinematic = id != StaticObstacle.ID.Rock;
         GameObject fragments = New("Fragments", root.transform);
         for (int i = 0; i < 4; i++)
         {
@@ -154,7 +156,7 @@ public static class Scene
         switch (id)
         {
             case StaticObstacle.ID.TrafficLight:
-                root.AddComponent<TrafficLight>().MainRB = obstacle.RB;
+                root.AddComponent<TrafficLight>().MainRB = root.GetComponent<Rigidbody2D>();
                 root.AddComponent<BoxCollider2D>();
                 New("pole", root.transform, 0, -1f, typeof(BoxCollider2D)).tag = "Obstacle";
                 break;
@@ -163,14 +165,11 @@ public static class Scene
                 break;
             case StaticObstacle.ID.WreckBall:
             case StaticObstacle.ID.SlantUpBeam:
-                // The hit piece hangs by a hinge from a link whose own hinge breaks.
-                GameObject hangT = id == StaticObstacle.ID.WreckBall ? root : body;
-                hangT.AddComponent<HangingBeam>();
+                // The body hangs by a hinge from a link under it, whose own hinge breaks.
+                root.AddComponent<HangingBeam>();
                 if (id == StaticObstacle.ID.SlantUpBeam) body.AddComponent<WoodPlank>();
-                GameObject link = New("link", hangT.transform, 0, 1f, typeof(Rigidbody2D), typeof(HingeJoint2D));
-                GameObject piece = id == StaticObstacle.ID.WreckBall ? body : New("plank", body.transform, 0, 0, typeof(BoxCollider2D), typeof(Rigidbody2D));
-                piece.AddComponent<HingeJoint2D>().connectedBody = link.GetComponent<Rigidbody2D>();
-                piece.tag = "Obstacle";
+                GameObject link = New("link", body.transform, 0, 1f, typeof(Rigidbody2D), typeof(HingeJoint2D));
+                body.AddComponent<HingeJoint2D>().connectedBody = link.GetComponent<Rigidbody2D>();
                 break;
         }
         return root;

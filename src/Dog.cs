@@ -11,6 +11,12 @@ public class Dog : MonoBehaviour
 
     bool IsDeployed;
     Transform Target;
+    float RunY;
+
+    void Awake()
+    {
+        RunY = transform.position.y;
+    }
 
     public void Deploy(float x)
     {
@@ -47,7 +53,7 @@ public class Dog : MonoBehaviour
         {
             Target = NearestCoinAhead();
         }
-        Vector3 goal = Target != null ? Target.position : new Vector3(playerPos.x + OffsetX, transform.position.y, transform.position.z);
+        Vector3 goal = Target != null ? Target.position : new Vector3(playerPos.x + OffsetX, RunY, transform.position.z);
         transform.position = Vector3.MoveTowards(transform.position, goal, Speed * Time.deltaTime);
         if (Target != null && (goal - transform.position).sqrMagnitude == 0)
         {

@@ -219,6 +219,7 @@ public class GameManager : MonoBehaviour
         if (IsGamePaused)
         {
             IsGamePaused = false;
+            Time.timeScale = 1;
         }
         else
         {
@@ -231,6 +232,7 @@ public class GameManager : MonoBehaviour
         if (IsGameStarted && !IsGameOver)
         {
             IsGamePaused = true;
+            Time.timeScale = 0;
         }
     }
 }

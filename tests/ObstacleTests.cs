@@ -63,6 +63,8 @@ public class ObstacleTests : Frames
         Assert.False(bin.activeSelf);
 
         Assert.Same(bin, StaticObstacle.DeployObstacle(10, 0, StaticObstacle.ID.Bin, ref topY));
+        Assert.Equal(0, bin.transform.localRotation.eulerAngles.z);
+        Assert.Equal(0, bin.transform.Find("bin").localRotation.eulerAngles.z);
         Assert.False(fragment.gameObject.activeSelf);
         Assert.Equal(Vector2.zero.sqrMagnitude, fragment.GetComponent<Rigidbody2D>().velocity.sqrMagnitude);
         Assert.True(obstacle.RB.isKinematic);
@@ -91,9 +93,9 @@ public class ObstacleTests : Frames
     }
 
     [Fact]
-    public void BeamDropsDebrisPastTheDifficultyStartAndBreaksAtItsHinge()
+    public void BeamDropsDebrisPastTheDifficultyStartAndHangingKindsBreakAtTheirHingeUntilReused()
     {
-        Scene.Build();
+        Component jet = Scene.Build().AnimationObjList[(int)Player.AnimId.Jet].GetComponent<PlayerCar>();
         EngineLoop.Step(0.02f);
         GameManager.Instance.DistanceCovered = 300;
         float topY = 0;
@@ -103,14 +105,21 @@ public class ObstacleTests : Frames
         Assert.True(rock.activeSelf);
         Assert.True(rock.transform.position.y < 5 && rock.GetComponent<Rigidbody2D>().velocity.y < 0);
 
-        Transform body = beam.transform.Find("beam");
-        beam.GetComponent<StaticObstacle>().HandleJetHit(body.Find("plank").gameObject);
-        Assert.False(body.Find("link").GetComponent<HingeJoint2D>().enabled);
-        Assert.Same(body.Find("link").gameObject, body.GetComponent<HangingBeam>().BrokenObject);
-        Assert.Contains("PulleyCrash", WWisePlayer.Instance.PostedEvents);
-        beam.GetComponent<ObjectCleaner>().Clean();
-        StaticObstacle.DeployObstacle(10, 0, StaticObstacle.ID.SlantUpBeam, ref topY);
-        Assert.True(body.Find("link").GetComponent<HingeJoint2D>().enabled);
+        foreach (StaticObstacle.ID id in new[] { StaticObstacle.ID.SlantUpBeam, StaticObstacle.ID.WreckBall })
+        {
+            GameObject obj = StaticObstacle.DeployObstacle(10, 0, id, ref topY);
+            StaticObstacle obstacle = obj.GetComponent<StaticObstacle>();
+            Transform link = obstacle.RB.transform.Find("link");
+            int crashes = Count("PulleyCrash");
+            Touch(jet, obstacle.RB);
+            Assert.False(link.GetComponent<HingeJoint2D>().enabled);
+            Assert.Same(link.gameObject, obj.GetComponent<HangingBeam>().BrokenObject);
+            Assert.True(obstacle.RB.velocity.x >= 200 && obj.transform.Find("Fragments").Find("Fragment0").gameObject.activeSelf);
+            Assert.Equal(crashes + 1, Count("PulleyCrash"));
+            obj.GetComponent<ObjectCleaner>().Clean();
+            StaticObstacle.DeployObstacle(10, 0, id, ref topY);
+            Assert.True(link.GetComponent<HingeJoint2D>().enabled);
+        }
     }
 
     [Fact]

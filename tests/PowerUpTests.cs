@@ -148,5 +148,8 @@ public class PowerUpTests : Frames
         Assert.False(coin.gameObject.activeSelf);
         Assert.Equal(1, GameManager.Instance.CoinsCollected);
         Assert.True(player.Dog.transform.position.x < player.transform.position.x);
+        // Back at its running height, with its shadow under it.
+        Assert.Equal(-4.4f, player.Dog.transform.position.y, 3);
+        Assert.Equal(player.Dog.transform.position.x, player.dogShadow.transform.position.x, 3);
     }
 }

@@ -15,6 +15,8 @@ public class RunTests : Frames
         float distance = GameManager.Instance.DistanceCovered;
         Assert.True(distance > 3, "distance " + distance);
         Assert.Equal(player.transform.position.x + 0.5f, shadow.position.x, 3);
+        // No pet was bought.
+        Assert.False(player.Dog.activeSelf);
 
         Input.SetMouseButton(0, true);
         float highest = -10;

@@ -180,15 +180,22 @@ public class SettingsTests : Frames
         Assert.False(popup.activeSelf);
         Assert.False(GameManager.Instance.IsGamePaused);
 
+        // Paused, nothing in the run moves or counts down until it resumes.
+        Vehichle truck = Scene.Vehicle(30, 2);
+        GameManager.Instance.NotifyPowerActivation(PickUp.Type.TwoX);
+        Transform bar = PoolManager.Instance.Pools.Single(p => p.Type == ObjectPool.PoolType.PowerUpFill).Objects[0].transform.Find("PowerUpFillBar");
+        // The bar draws the time counted in the frame of the pause one frame later.
         Input.PressKey(KeyCode.Escape);
-        EngineLoop.Step(0.02f);
+        Run(0.04f);
         Assert.True(GameManager.Instance.IsGamePaused);
-        float distance = GameManager.Instance.DistanceCovered;
+        float[] state = { GameManager.Instance.DistanceCovered, truck.transform.position.x, bar.localScale.x };
         Run(0.5f);
-        Assert.Equal(distance, GameManager.Instance.DistanceCovered);
+        Assert.Equal(state, new[] { GameManager.Instance.DistanceCovered, truck.transform.position.x, bar.localScale.x });
         Input.PressKey(KeyCode.Escape);
         EngineLoop.Step(0.02f);
         Assert.False(GameManager.Instance.IsGamePaused);
+        Run(0.1f);
+        Assert.True(truck.transform.position.x < state[1] && bar.localScale.x < state[2]);
 
         popup.SetActive(true);
         Settings.Instance.gameObject.SendMessage("OnApplicationPause", true);

@@ -12,6 +12,7 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
+        public static float timeScale { get; set; } = 1;
     }
 
     public static class Debug
