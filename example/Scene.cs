@@ -134,7 +134,7 @@ public static class Scene
     /// fragments, and the parts that its kind uses.</summary>
     public static GameObject ObstaclePrefab(StaticObstacle.ID id)
     {
-        GameObject root = New(id.ToString(), null, 0, 0, typeof(StaticObstacle), typeof(ObjectCleaner), typeof(Rigidbody2D));
+        GameObject root = New(id.ToString(), null, 0, 0, typeof(StaticObstacle), typeof(ObjectCleaner));
         StaticObstacle obstacle = root.GetComponent<StaticObstacle>();
         obstacle.MyID = id;
         obstacle.MyType = id == StaticObstacle.ID.Bin || id == StaticObstacle.ID.TrafficCone || id == StaticObstacle.ID.Reel ? StaticObstacle.Type.Down : StaticObstacle.Type.Up;
@@ -145,7 +145,7 @@ public static class Scene
         body.tag = "Obstacle";
         // The body, where there is one, is the piece that a hit moves; rocks fall, the others
         // stand until hit.
-        obstacle.RB = bodies[(int)id] == null ? root.GetComponent<Rigidbody2D>() : body.AddComponent<Rigidbody2D>();
+        obstacle.RB = (bodies[(int)id] == null ? root : body).AddComponent<Rigidbody2D>();
         obstacle.RB.isKinematic = id != StaticObstacle.ID.Rock;
         GameObject fragments = New("Fragments", root.transform);
         for (int i = 0; i < 4; i++)
@@ -156,7 +156,7 @@ public static class Scene
         switch (id)
         {
             case StaticObstacle.ID.TrafficLight:
-                root.AddComponent<TrafficLight>().MainRB = root.GetComponent<Rigidbody2D>();
+                root.AddComponent<TrafficLight>().MainRB = root.AddComponent<Rigidbody2D>();
                 root.AddComponent<BoxCollider2D>();
                 New("pole", root.transform, 0, -1f, typeof(BoxCollider2D)).tag = "Obstacle";
                 break;
