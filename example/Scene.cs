@@ -91,11 +91,12 @@ public static class Scene
             skel.SkeletonData = new SkeletonData(new Spine.Animation(id == Player.AnimId.Die ? "NH_fly colided on ground" : id.ToString(), oneShot ? 1f : 0.5f));
             skel.loop = !oneShot;
             GameObject bone = New("body", anim.transform, 0, 0.5f);
-            New("o", bone.transform, 0, 0, typeof(CircleCollider2D));
+            CircleCollider2D circle = New("o", bone.transform, 0, 0, typeof(CircleCollider2D)).GetComponent<CircleCollider2D>();
             New("Cape", anim.transform, -0.3f, 0.5f, typeof(MeshRenderer));
             if (id == Player.AnimId.Jet)
             {
                 anim.AddComponent<PlayerCar>();
+                circle.radius = 1;
             }
             player.AnimationObjList.Add(anim);
         }

@@ -141,7 +141,7 @@ public class Player : MonoBehaviour
 				// = 21.6 with the default value.
 				return MaxXSpeed / 0.02f * 2;
 			}
-			return xVel;
+			return xVel / 0.02f;
 		}
 	}
 	private Transform TopWalkObjectT = null;
@@ -630,6 +630,7 @@ public class Player : MonoBehaviour
 		CurrAnimId = animId;
 		if (AnimationObjList[(int)CurrAnimId] != null)
 		{
+			ActiveObjectId = (int)CurrAnimId;
 			if (!AnimationObjList[(int)CurrAnimId].activeSelf)
 			{
 				AnimationObjList[(int)CurrAnimId].SetActive(true);

@@ -191,13 +191,12 @@ public class PowerUpFill : MonoBehaviour
     /// </summary>
     void CleanUp()
     {
-        transform.parent = PoolT;
-
         ActiveObjectList.Remove(this);
         // NextY moves up one slot because the bars below also shift up, so the lowest free slot
         // rises by one.
         NextY += Height + GapBwetweenItems;
         MoveAllBarsBelowMeByOnePositionUp(transform.localPosition.y);
+        transform.parent = PoolT;
 
         PoolManager.Instance.ReturnObjectToPool(ObjectPool.PoolType.PowerUpFill, gameObject);
     }

@@ -239,6 +239,11 @@ public class Settings : MonoBehaviour
             PlayerPrefs.SetInt("days_since_install", DaysSinceInstall+1);
             NHUtils.SaveLongValueToPref("dateToday", System.DateTime.Today.Ticks);
         }
+        else
+        {
+            // Later launches on the same day give the same count as the first one.
+            DaysSinceInstall = PlayerPrefs.GetInt("days_since_install", 0) - 1;
+        }
 
         Titledata();
     }

@@ -366,10 +366,8 @@ public class StaticObstacle : MonoBehaviour
                             joint.connectedBody.GetComponent<HingeJoint2D>().enabled = false;
                         }
                     }
-                    if (obj.transform.parent)
+                    if (obj.transform.parent && joint && joint.connectedBody)
                     {
-                        // joint is dereferenced here even when it was null or had no connected
-                        // body above.
                         obj.transform.parent.GetComponent<HangingBeam>().BrokenObject = joint.connectedBody.gameObject;
                     }
                     if (MyID == ID.SlantUpBeam)

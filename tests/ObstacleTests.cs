@@ -120,6 +120,12 @@ public class ObstacleTests : Frames
             StaticObstacle.DeployObstacle(10, 0, id, ref topY);
             Assert.True(link.GetComponent<HingeJoint2D>().enabled);
         }
+
+        // A part with no hinge breaks nothing but still throws the fragments.
+        GameObject ball = StaticObstacle.DeployObstacle(10, 0, StaticObstacle.ID.WreckBall, ref topY);
+        Touch(jet, Collider("hook", "Obstacle", ball.transform).transform);
+        Assert.True(ball.GetComponent<StaticObstacle>().RB.transform.Find("link").GetComponent<HingeJoint2D>().enabled);
+        Assert.True(ball.transform.Find("Fragments").Find("Fragment0").gameObject.activeSelf);
     }
 
     [Fact]

@@ -17,7 +17,9 @@ public class PowerUpTests : Frames
         Player player = Scene.Build();
         PickUp jet = Scene.PickUp(PickUp.Type.Jet, 2, -3.6f);
         Run(1);
+        // Per second, as under the jet: between the start and the top running speed.
         float runSpeed = player.AbsSpeed;
+        Assert.InRange(runSpeed, 0.09f / 0.02f, 0.216f / 0.02f);
         Touch(jet, PlayerCollider(player));
         Assert.False(jet.gameObject.activeSelf);
         Assert.Equal(0.216f / 0.02f * 2, player.AbsSpeed, 3);
@@ -25,8 +27,15 @@ public class PowerUpTests : Frames
         Assert.False(player.PlayerShadowT.gameObject.activeSelf);
         Assert.Contains("Loop_Airplane", WWisePlayer.Instance.PostedEvents);
 
+        // The jet's own circles take the coins: the plane's is larger than the runner's.
+        Run(2);
+        Transform circle = player.AnimationObjList[(int)Player.AnimId.Jet].transform.Find("body").Find("o");
+        Coin high = Scene.Coin(circle.position.x + 3, circle.position.y + 1.8f);
+        Run(0.3f);
+        Assert.False(high.gameObject.activeSelf);
+
         // 11 s at least, plus 2 s for the bought level.
-        Run(12.9f);
+        Run(10.6f);
         Assert.True(player.IsJetPowerOn);
         Run(0.2f);
         Assert.False(player.IsJetPowerOn);
@@ -40,6 +49,8 @@ public class PowerUpTests : Frames
     public void CoinMultipliersReplaceEachOtherAndBarsStackAndDrain()
     {
         Player player = Scene.Build();
+        // The pool stands above the camera, so a bar's place counts only under the camera.
+        PoolManager.Instance.transform.position = new Vector3(0, 5);
         Run(0.5f);
         Transform by = PlayerCollider(player);
         Touch(Scene.PickUp(PickUp.Type.TwoX, 0, 0), by);
