@@ -211,7 +211,7 @@ public class GameManager : MonoBehaviour
         {
             yield return null;
         }
-        indicator.SetActive(false);
+        Destroy(indicator);
     }
 
     public void HandleBackKeyPress()

@@ -31,6 +31,23 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target) { }
 
+        /// <summary>Disables a game object and takes it, with its children, out of the scene; it
+        /// then compares equal to null.</summary>
+        public static void Destroy(Object obj)
+        {
+            GameObject go = (GameObject)obj;
+            go.SetActive(false);
+            go.transform.SetParentLocal(null);
+            Forget(go.transform);
+        }
+
+        static void Forget(Transform t)
+        {
+            t.gameObject.destroyed = true;
+            EngineLoop.Objects.Remove(t.gameObject);
+            foreach (Transform child in t.children) Forget(child);
+        }
+
         public static Object FindObjectOfType(Type type)
         {
             foreach (GameObject go in EngineLoop.Objects.ToArray())
