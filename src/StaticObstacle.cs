@@ -280,8 +280,7 @@ public class StaticObstacle : MonoBehaviour
         // indicator.
         if (id != ID.Rock)
         {
-            bool flag = obj.GetComponent<StaticObstacle>().MyType == Type.Up;
-            GameManager.Instance.ShowWarningIndicator(obj.transform.position.y, obj.transform, flag, true);
+            GameManager.Instance.ShowWarningIndicator(obj.transform.position.y, obj.transform, obj.GetComponent<StaticObstacle>().MyType == Type.Up, true);
         }
         return obj;
     }
