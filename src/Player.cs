@@ -338,8 +338,7 @@ public class Player : MonoBehaviour
 	}
 	private void ExitState()
 	{
-		PlayerState state = State;
-		switch (state)
+		switch (State)
 		{
 		case PlayerState.Run:
 			WWisePlayer.Instance.PostSoundEvent(this, "Stop_Loop_Footsteps", false);
@@ -455,8 +454,8 @@ public class Player : MonoBehaviour
 		}
 		// The height fraction runs from 0 on the ground to 1 at the ceiling. Times 2 it gives a
 		// shadow x offset of +0.5 on the ground down to -1.5 at the top.
-		float GCPrepBY2 = ((MyTransform.position.y - BaseY) / (MaxY - BaseY)) * 2;
-		ShadowT.position = new Vector3(MyTransform.position.x + (0.5f - GCPrepBY2), ShadowT.position.y);
+		float doubleHeightFraction = ((MyTransform.position.y - BaseY) / (MaxY - BaseY)) * 2;
+		ShadowT.position = new Vector3(MyTransform.position.x + (0.5f - doubleHeightFraction), ShadowT.position.y);
 		// The shadow shrinks linearly from full size on the ground to zero at MaxY. It would go
 		// negative if the position ever dipped below BaseY.
 		float scale = 1 - (MyTransform.position.y - BaseY) / (MaxY - BaseY);
@@ -673,14 +672,13 @@ public class Player : MonoBehaviour
 	}
 	private void ExitAnimation()
 	{
-		AnimId currAnimId = CurrAnimId;
-		switch (currAnimId)
+		switch (CurrAnimId)
 		{
 		}
 	}
 	IEnumerator MixAnimation()
 	{
-		while (1 == 1)
+		while (true)
 		{
 			yield return new WaitForSeconds(UnityEngine.Random.Range(5f, 10f));
 			switch (CurrAnimId)
@@ -823,9 +821,9 @@ public class Player : MonoBehaviour
 				Transform capeT = animationObj.transform.Find("Cape");
 				if (capeT)
 				{
-					MeshRenderer cplayMeshRenderer = capeT.GetComponent<MeshRenderer>();
-					if(cplayMeshRenderer)
-						cplayMeshRenderer.enabled = true;
+					MeshRenderer capeMeshRenderer = capeT.GetComponent<MeshRenderer>();
+					if(capeMeshRenderer)
+						capeMeshRenderer.enabled = true;
 				}
 
 			}
