@@ -113,9 +113,9 @@ public class StaticObstacle : MonoBehaviour
         }
     }
 
-    public static ObjectPool.PoolType GetPoolType(ID sOT)
+    public static ObjectPool.PoolType GetPoolType(ID id)
     {
-        switch (sOT)
+        switch (id)
         {
             case ID.TrafficLight:
                 return ObjectPool.PoolType.SO_TrafficLight;
